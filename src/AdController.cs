@@ -34,6 +34,7 @@ public class AdController : MonoBehaviour {
 		RequestRewardedVideoAd();
 		RequestCrossPromotionAd();
 		RequestInterstitalVideoAd();
+		RequestBannerAd();
 	}
 		  
 	//cross promotion implementation
