@@ -82,7 +82,7 @@ public class AdTests : IDisposable
 	[InlineData(AdConstants.States.OnPause,"Banner shown: banner-unit|Interstitial shown: interstitial-static-unit")]
 	// The video interstitial at 2 stops the static one at 3.
 	[InlineData(AdConstants.States.OnGameOver,"Banner shown: banner-unit|Interstitial shown: interstitial-video-unit")]
-	// Cross promotion is no interstitial of its own, so the static one at 3 still shows.
+	// Cross promotion leaves shouldAdDisplay set, so the static one at 3 still shows.
 	[InlineData(AdConstants.States.OnHalfSummaryMenu,"Banner shown: banner-unit|Interstitial shown: cross-promo-unit|Interstitial shown: interstitial-static-unit")]
 	public void StateShowsItsAdsInPriorityOrder(AdConstants.States state, string ads)
 	{
