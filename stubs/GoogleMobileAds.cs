@@ -1,6 +1,6 @@
 // A plain stand-in for the Google Mobile Ads plug-in; the ad network is not rebuilt here. An ad
 // with a unit id loads at once, an empty unit id has no fill, and each ad shown is one line on
-// standard output.
+// standard output, as is each interstitial and banner loaded.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -65,6 +65,8 @@ namespace GoogleMobileAds.Api
 		public void LoadAd(AdRequest request)
 		{
 			Load(unitId);
+			if(IsLoaded())
+				Console.WriteLine("Interstitial loaded: "+unitId);
 		}
 
 		public void Show()

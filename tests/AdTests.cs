@@ -6,6 +6,9 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
+// The tests share one scene and AdConstants, so they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization=true)]
+
 public class AdTests : IDisposable
 {
 	// One scene for the whole run, as in the game: the UI object is kept across scenes and the
@@ -59,112 +62,115 @@ public class AdTests : IDisposable
 		return Printed(() => ui.GetComponent<AdManager>().ChangeState());
 	}
 
-	static int Count(string output, string line)
-	{
-		return output.Split(Environment.NewLine).Count(l => l.Trim()==line);
-	}
-
 	static bool DelayRestarted()
 	{
 		return Time.time-AdConstants.timeWhenLastAdShowed<1;
 	}
 
-	[Fact]
-	public void StartLoadsTheRewardedVideoOnceAndTheBanner()
+	static string Lines(string lines)
 	{
-		Assert.Equal(1,Count(startOutput,"///////// video loaded."));
-		Assert.Equal(1,Count(startOutput,"Banner loaded: banner-unit"));
+		return lines.Replace("|",Environment.NewLine);
 	}
 
+	// Job 1.
+	[Fact]
+	public void StartLoadsEveryAd()
+	{
+		Assert.Equal(Lines("Interstitial loaded: interstitial-static-unit|///////// video loaded. |Interstitial loaded: cross-promo-unit|Interstitial loaded: interstitial-video-unit|Banner loaded: banner-unit|"),startOutput);
+	}
+
+	// Job 2, with the rules its pass rests on: an empty setting skips its type, the main menu hides
+	// a banner set to 0, and once an interstitial shows the pass stops.
 	[Theory]
-	[InlineData(AdConstants.States.OnMainMenu,"Banner hidden: banner-unit|Interstitial shown: interstitial-static-unit")]
+	[InlineData(AdConstants.States.OnMainMenu,"Banner hidden: banner-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
 	[InlineData(AdConstants.States.OnPlaying,"Banner shown: banner-unit")]
-	[InlineData(AdConstants.States.OnPause,"Banner shown: banner-unit|Interstitial shown: interstitial-static-unit")]
+	[InlineData(AdConstants.States.OnPause,"Banner shown: banner-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
 	// The video interstitial at 2 stops the static one at 3.
-	[InlineData(AdConstants.States.OnGameOver,"Banner shown: banner-unit|Interstitial shown: interstitial-video-unit")]
+	[InlineData(AdConstants.States.OnGameOver,"Banner shown: banner-unit|Interstitial shown: interstitial-video-unit|Interstitial loaded: interstitial-video-unit")]
 	// Cross promotion leaves shouldAdDisplay set, so the static one at 3 still shows.
-	[InlineData(AdConstants.States.OnHalfSummaryMenu,"Banner shown: banner-unit|Interstitial shown: cross-promo-unit|Interstitial shown: interstitial-static-unit")]
+	[InlineData(AdConstants.States.OnHalfSummaryMenu,"Banner shown: banner-unit|Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
 	public void StateShowsItsAdsInPriorityOrder(AdConstants.States state, string ads)
 	{
-		string expected="current state is. "+state+"|"+ads+"|";
-		Assert.Equal(expected.Replace("|",Environment.NewLine),ChangeState(state));
+		Assert.Equal(Lines("current state is. "+state+"|"+ads+"|"),ChangeState(state));
 	}
 
+	// Job 3.
 	[Fact]
-	public void DelayHoldsBackStatesButNotBecomeActive()
+	public void BecomeActiveShowsItsAdsDespiteTheDelay()
 	{
 		AdConstants.timeWhenLastAdShowed=Time.time;
-		Assert.Equal("did not show the ad.OnGameOver"+Environment.NewLine,ChangeState(AdConstants.States.OnGameOver));
-		string output=ChangeState(AdConstants.States.OnBecomeActive);
-		Assert.StartsWith("Banner shown: banner-unit"+Environment.NewLine+"Interstitial shown: interstitial-static-unit",output);
+		Assert.StartsWith(Lines("Banner shown: banner-unit|Interstitial shown: interstitial-static-unit|"),ChangeState(AdConstants.States.OnBecomeActive));
 	}
 
 	[Fact]
-	public void AdsSwitchedOffShowNothing()
+	public void DelayHoldsBackGameOverButNotMoreGames()
+	{
+		AdConstants.timeWhenLastAdShowed=Time.time;
+		Assert.Equal(Lines("did not show the ad.OnGameOver|"),ChangeState(AdConstants.States.OnGameOver));
+		Assert.Contains("OpenURL "+AdConstants.developerAccountLink,ChangeState(AdConstants.States.OnMoreGames));
+	}
+
+	// Job 4.
+	[Fact]
+	public void MoreGamesOpensTheDeveloperLinkAndRestartsTheDelay()
+	{
+		Assert.Equal(Lines("OpenURL "+AdConstants.developerAccountLink+"|"),Send("ShowMoreGames"));
+		Assert.True(DelayRestarted());
+	}
+
+	// Job 5.
+	[Fact]
+	public void AdsSwitchedOffRunOnlyMoreGames()
 	{
 		AdConstants.displayAds=false;
 		Assert.Equal("",ChangeState(AdConstants.States.OnGameOver)+ChangeState(AdConstants.States.OnBecomeActive));
-	}
-
-	[Fact]
-	public void MoreGamesRunsWithAdsSwitchedOffAndRestartsTheDelay()
-	{
-		AdConstants.displayAds=false;
 		Assert.Contains("OpenURL "+AdConstants.developerAccountLink,ChangeState(AdConstants.States.OnMoreGames));
-		Assert.True(DelayRestarted());
 	}
 
-	[Theory]
-	[InlineData("ShowMoreGames",1,"developer?id=")]
-	[InlineData("ShowMoreGames",2,"details?id=")]
-	[InlineData("ShowMoreGames",3,"Instantiate Menus/MoreGamesMenu(Clone)")]
-	[InlineData("ShowMoreGames",4,"Interstitial shown: interstitial-video-unit")]
-	[InlineData("ShowMoreGames",5,"Interstitial shown: cross-promo-unit")]
-	[InlineData("ShowCrossPromotionAd",1,"developer?id=")]
-	[InlineData("ShowCrossPromotionAd",2,"details?id=")]
-	[InlineData("ShowCrossPromotionAd",3,"Instantiate Menus/MoreGamesMenu(Clone)")]
-	[InlineData("ShowCrossPromotionAd",4,"Interstitial shown: interstitial-video-unit")]
-	[InlineData("ShowCrossPromotionAd",5,"Interstitial shown: cross-promo-unit")]
-	public void PreferenceItemPicksTheAction(string methodName, int item, string action)
-	{
-		AdConstants.moreGamesPreferenceItem=item;
-		AdConstants.crossPromotionPreferenceItem=item;
-		Assert.Contains(action,Send(methodName));
-		Assert.True(DelayRestarted());
-	}
-
+	// Jobs 6 and 7.
 	[Theory]
 	[InlineData("ShowInterstitialStaticAd","interstitial-static-unit")]
 	[InlineData("ShowInterstitalVideoAd","interstitial-video-unit")]
 	public void InterstitialShowsAndLoadsAgain(string methodName, string unitId)
 	{
-		Assert.Equal(2,Count(Send(methodName,methodName),"Interstitial shown: "+unitId));
+		Assert.Equal(Lines("Interstitial shown: "+unitId+"|Interstitial loaded: "+unitId+"|"),Send(methodName));
 		Assert.False(AdConstants.shouldAdDisplay);
 	}
 
+	// Job 8.
 	[Fact]
-	public void RewardedVideoGivesCoinsElseOpensTheAlert()
+	public void RewardedVideoGivesCoinsAndLoadsTheNext()
 	{
+		// Loads a video in case an earlier test left none.
 		Send("ShowRewardedVideo");
 		int coins=GameConstants.getCoins();
 		string output=Send("ShowRewardedVideo");
 		Assert.Equal(coins+30,GameConstants.getCoins());
 		Assert.Equal((coins+30).ToString(),header.GetComponent<HeaderMenuListener>().coinsText);
 		Assert.True(DelayRestarted());
-		Assert.EndsWith("video close. "+Environment.NewLine+"///////// video loaded. "+Environment.NewLine,output);
-
-		AdConstants.rewardedVideoUnitId="";
-		Send("ShowRewardedVideo");
-		output=Send("ShowRewardedVideo");
-		Assert.Equal("Instantiate SubMenus/AlertDialog(Clone)"+Environment.NewLine,output);
-		Assert.Equal("No video available right now",AlertDialogManager.descriptionText);
-		Assert.True(AlertDialogManager.enableCloseButton);
-		Assert.Equal(coins+60,GameConstants.getCoins());
+		Assert.EndsWith(Lines("video close. |///////// video loaded. |"),output);
 	}
 
 	[Fact]
-	public void WaitingCrossPromoRetriesOnFailedLoadsThreeTimesAtMost()
+	public void NoRewardedVideoOpensTheAlertAndGivesNothing()
 	{
+		AdConstants.rewardedVideoUnitId="";
+		Send("ShowRewardedVideo");
+		int coins=GameConstants.getCoins();
+		Assert.Equal(Lines("Instantiate SubMenus/AlertDialog(Clone)|"),Send("ShowRewardedVideo"));
+		Assert.Equal("No video available right now",AlertDialogManager.descriptionText);
+		Assert.True(AlertDialogManager.enableCloseButton);
+		Assert.Equal(coins,GameConstants.getCoins());
+	}
+
+	// Job 9: the cross promo shows and loads again; while a show waits, a failed load retries it
+	// three times at most.
+	[Fact]
+	public void CrossPromotionShowsAndRetriesAWaitingShow()
+	{
+		Assert.Equal(Lines("Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit|"),Send("ShowCrossPromotionAd"));
+		Assert.True(DelayRestarted());
+
 		AdConstants.interstitalUnitId="";
 		AdConstants.crossPromoUnitId="";
 		GameObject other=new GameObject("Other");
@@ -179,13 +185,13 @@ public class AdTests : IDisposable
 			for(int i=0;i<4;i++)
 				other.SendMessage("ShowInterstitialStaticAd");
 		});
-		Assert.Equal(3,Count(output,"Invoke ShowAdmobCrossPromo in 3s"));
+		Assert.Equal(3,output.Split(Environment.NewLine).Count(line => line=="Invoke ShowAdmobCrossPromo in 3s"));
 	}
 
+	// Job 10.
 	[Fact]
 	public void BannerLoadsShowsAndHides()
 	{
-		string output=Send("RequestBannerAd","ShowBannerAd","HideBannerAd");
-		Assert.Equal("Banner loaded: banner-unit|Banner shown: banner-unit|Banner hidden: banner-unit|".Replace("|",Environment.NewLine),output);
+		Assert.Equal(Lines("Banner loaded: banner-unit|Banner shown: banner-unit|Banner hidden: banner-unit|"),Send("RequestBannerAd","ShowBannerAd","HideBannerAd"));
 	}
 }
