@@ -176,16 +176,11 @@ namespace UnityEngine
 		}
 	}
 
+	// Nothing is drawn, so the position is not kept.
 	public struct Rect
 	{
-		public float x, y, width, height;
-
 		public Rect(float x, float y, float width, float height)
 		{
-			this.x=x;
-			this.y=y;
-			this.width=width;
-			this.height=height;
 		}
 	}
 
