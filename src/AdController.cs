@@ -83,6 +83,7 @@ public class AdController : MonoBehaviour {
 		{
 			isShowCrossPromoAd=false;
 			interstitialCrossPromo.Show();
+			AdConstants.shouldAdDisplay=false;
 			RequestCrossPromotionAd();
 		}
 	}
@@ -109,8 +110,8 @@ public class AdController : MonoBehaviour {
 			// on top.
 			AdConstants.shouldAdDisplay=false;
 		}
-		// Reloads whether or not the ad showed, using the same stored request.
-		interstitialStatic.LoadAd(interstitialStaticrequest);
+		// Loads a new ad whether or not this one showed, as a shown interstitial can't load again.
+		RequestInterstitalStaticAd();
 	}
 
 	//interstital video ad implementation
@@ -135,7 +136,7 @@ public class AdController : MonoBehaviour {
 			interstitialVideo.Show();
 			AdConstants.shouldAdDisplay=false;
 		}
-		interstitialVideo.LoadAd( interstitialVideoRequest );
+		RequestInterstitalVideoAd();
 	}
 
 	
@@ -148,13 +149,14 @@ public class AdController : MonoBehaviour {
 	
 	void Interstitial_OnAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
 	{
-		// Retries showing the cross-promo ad every 3 seconds, at most three times, and only while
-		// a show request is waiting. Any interstitial failing to load counts toward these tries,
-		// and try3Times is never reset, so after three tries no more retries happen for the rest
-		// of the session.
+		// Loads the cross-promo ad again and retries showing it 3 seconds later, at most three
+		// times, and only while a show request is waiting. Any interstitial failing to load counts
+		// toward these tries, and try3Times is never reset, so after three tries no more retries
+		// happen for the rest of the session.
 		if(try3Times<3 && isShowCrossPromoAd)
 		{
 			try3Times++;
+			RequestCrossPromotionAd();
 			Invoke("ShowAdmobCrossPromo",3f);
 		}
 		else if(try3Times==3)

@@ -1,6 +1,6 @@
 // A plain stand-in for the Google Mobile Ads plug-in; the ad network is not rebuilt here. An ad
-// with a unit id loads at once, an empty unit id has no fill, and each ad shown is one line on
-// standard output, as is each interstitial and banner loaded.
+// with a unit id loads at once, an empty unit id has no fill, an interstitial is used once, and
+// each ad shown is one line on standard output, as is each interstitial and banner loaded.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -56,6 +56,7 @@ namespace GoogleMobileAds.Api
 	public class InterstitialAd : FullScreenAd
 	{
 		readonly string unitId;
+		bool shown;
 
 		public InterstitialAd(string unitId)
 		{
@@ -64,6 +65,8 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
+			if(shown)
+				return;
 			Load(unitId);
 			if(IsLoaded())
 				Console.WriteLine("Interstitial loaded: "+unitId);
@@ -72,6 +75,7 @@ namespace GoogleMobileAds.Api
 		public void Show()
 		{
 			Console.WriteLine("Interstitial shown: "+unitId);
+			shown=true;
 			Close();
 		}
 	}

@@ -87,8 +87,8 @@ public class AdTests : IDisposable
 	[InlineData(AdConstants.States.OnPause,"Banner shown: banner-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
 	// The video interstitial at 2 stops the static one at 3.
 	[InlineData(AdConstants.States.OnGameOver,"Banner shown: banner-unit|Interstitial shown: interstitial-video-unit|Interstitial loaded: interstitial-video-unit")]
-	// Cross promotion leaves shouldAdDisplay set, so the static one at 3 still shows.
-	[InlineData(AdConstants.States.OnHalfSummaryMenu,"Banner shown: banner-unit|Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
+	// The cross promotion at 2 stops the static one at 3.
+	[InlineData(AdConstants.States.OnHalfSummaryMenu,"Banner shown: banner-unit|Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit")]
 	public void StateShowsItsAdsInPriorityOrder(AdConstants.States state, string ads)
 	{
 		Assert.Equal(Lines("current state is. "+state+"|"+ads+"|"),ChangeState(state));
@@ -127,13 +127,14 @@ public class AdTests : IDisposable
 		Assert.Contains("OpenURL "+AdConstants.developerAccountLink,ChangeState(AdConstants.States.OnMoreGames));
 	}
 
-	// Jobs 6 and 7.
+	// Jobs 6 and 7: a shown interstitial can't load again, so the second show needs a new one.
 	[Theory]
 	[InlineData("ShowInterstitialStaticAd","interstitial-static-unit")]
 	[InlineData("ShowInterstitalVideoAd","interstitial-video-unit")]
 	public void InterstitialShowsAndLoadsAgain(string methodName, string unitId)
 	{
-		Assert.Equal(Lines("Interstitial shown: "+unitId+"|Interstitial loaded: "+unitId+"|"),Send(methodName));
+		string shownAndLoaded="Interstitial shown: "+unitId+"|Interstitial loaded: "+unitId+"|";
+		Assert.Equal(Lines(shownAndLoaded+shownAndLoaded),Send(methodName,methodName));
 		Assert.False(AdConstants.shouldAdDisplay);
 	}
 
@@ -163,14 +164,10 @@ public class AdTests : IDisposable
 		Assert.Equal(coins,GameConstants.getCoins());
 	}
 
-	// Job 9: the cross promo shows and loads again; while a show waits, a failed load retries it
-	// three times at most.
-	[Fact]
-	public void CrossPromotionShowsAndRetriesAWaitingShow()
+	// A second controller whose cross promo failed to load while a show waits for it, and whose
+	// static interstitial fails to load too.
+	static GameObject WaitingCrossPromo()
 	{
-		Assert.Equal(Lines("Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit|"),Send("ShowCrossPromotionAd"));
-		Assert.True(DelayRestarted());
-
 		AdConstants.interstitalUnitId="";
 		AdConstants.crossPromoUnitId="";
 		GameObject other=new GameObject("Other");
@@ -179,11 +176,28 @@ public class AdTests : IDisposable
 		// handlers on it would double the other tests' rewards.
 		other.SendMessage("RequestInterstitalStaticAd");
 		other.SendMessage("RequestCrossPromotionAd");
+		other.SendMessage("ShowAdmobCrossPromo");
+		return other;
+	}
+
+	// Job 9: the cross promo shows and loads again; while a show waits, a failed load loads the
+	// cross promo again and retries the show, three times at most.
+	[Fact]
+	public void CrossPromotionShowsAndRetriesAWaitingShow()
+	{
+		string crossPromoUnitId=AdConstants.crossPromoUnitId;
+		Assert.Equal(Lines("Interstitial shown: cross-promo-unit|Interstitial loaded: cross-promo-unit|"),Send("ShowCrossPromotionAd"));
+		Assert.True(DelayRestarted());
+
+		GameObject loads=WaitingCrossPromo();
+		AdConstants.crossPromoUnitId=crossPromoUnitId;
+		Assert.Contains("Interstitial shown: cross-promo-unit",Printed(() => loads.SendMessage("ShowInterstitialStaticAd")));
+
+		GameObject fails=WaitingCrossPromo();
 		string output=Printed(() =>
 		{
-			other.SendMessage("ShowAdmobCrossPromo");
 			for(int i=0;i<4;i++)
-				other.SendMessage("ShowInterstitialStaticAd");
+				fails.SendMessage("ShowInterstitialStaticAd");
 		});
 		Assert.Equal(3,output.Split(Environment.NewLine).Count(line => line=="Invoke ShowAdmobCrossPromo in 3s"));
 	}
