@@ -72,15 +72,14 @@ public class AdTests : IDisposable
 		return lines.Replace("|",Environment.NewLine);
 	}
 
-	// Job 1.
 	[Fact]
 	public void StartLoadsEveryAd()
 	{
 		Assert.Equal(Lines("Interstitial loaded: interstitial-static-unit|///////// video loaded. |Interstitial loaded: cross-promo-unit|Interstitial loaded: interstitial-video-unit|Banner loaded: banner-unit|"),startOutput);
 	}
 
-	// Job 2, with the rules its pass rests on: an empty setting skips its type, the main menu hides
-	// a banner set to 0, and once an interstitial shows the pass stops.
+	// Each state's priority pass, with the rules it rests on: an empty setting skips its type, the
+	// main menu hides a banner set to 0, and once an interstitial shows the pass stops.
 	[Theory]
 	[InlineData(AdConstants.States.OnMainMenu,"Banner hidden: banner-unit|Interstitial shown: interstitial-static-unit|Interstitial loaded: interstitial-static-unit")]
 	[InlineData(AdConstants.States.OnPlaying,"Banner shown: banner-unit")]
@@ -94,7 +93,6 @@ public class AdTests : IDisposable
 		Assert.Equal(Lines("current state is. "+state+"|"+ads+"|"),ChangeState(state));
 	}
 
-	// Job 3.
 	[Fact]
 	public void BecomeActiveShowsItsAdsDespiteTheDelay()
 	{
@@ -110,7 +108,6 @@ public class AdTests : IDisposable
 		Assert.Contains("OpenURL "+AdConstants.developerAccountLink,ChangeState(AdConstants.States.OnMoreGames));
 	}
 
-	// Job 4.
 	[Fact]
 	public void MoreGamesOpensTheDeveloperLinkAndRestartsTheDelay()
 	{
@@ -118,7 +115,6 @@ public class AdTests : IDisposable
 		Assert.True(DelayRestarted());
 	}
 
-	// Job 5.
 	[Fact]
 	public void AdsSwitchedOffRunOnlyMoreGames()
 	{
@@ -127,7 +123,7 @@ public class AdTests : IDisposable
 		Assert.Contains("OpenURL "+AdConstants.developerAccountLink,ChangeState(AdConstants.States.OnMoreGames));
 	}
 
-	// Jobs 6 and 7: a shown interstitial can't load again, so the second show needs a new one.
+	// A shown interstitial can't load again, so the second show needs a new one.
 	[Theory]
 	[InlineData("ShowInterstitialStaticAd","interstitial-static-unit")]
 	[InlineData("ShowInterstitalVideoAd","interstitial-video-unit")]
@@ -138,7 +134,6 @@ public class AdTests : IDisposable
 		Assert.False(AdConstants.shouldAdDisplay);
 	}
 
-	// Job 8.
 	[Fact]
 	public void RewardedVideoGivesCoinsAndLoadsTheNext()
 	{
@@ -180,7 +175,7 @@ public class AdTests : IDisposable
 		return other;
 	}
 
-	// Job 9: the cross promo shows and loads again; while a show waits, a failed load loads the
+	// The cross promo shows and loads again; while a show waits, a failed load loads the
 	// cross promo again and retries the show, three times at most.
 	[Fact]
 	public void CrossPromotionShowsAndRetriesAWaitingShow()
@@ -202,7 +197,6 @@ public class AdTests : IDisposable
 		Assert.Equal(3,output.Split(Environment.NewLine).Count(line => line=="Invoke ShowAdmobCrossPromo in 3s"));
 	}
 
-	// Job 10.
 	[Fact]
 	public void BannerLoadsShowsAndHides()
 	{
